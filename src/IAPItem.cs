@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class IAPItem {
+
+    public Sprite icon;
+    public string id;
+    public string priceLocal;
+    public int coins;
+}
