@@ -104,6 +104,14 @@ public class AudioManager : MonoBehaviour
 		{
 			return;
 		}
+
+		for (int i = 0; i < audioSources.Length; i++)
+		{
+			if (audioSources[i].isPlaying && audioSources[i].clip == s.clip)
+			{
+				audioSources[i].Stop();
+			}
+		}
 	}
 
 	public void ClickSound()

@@ -41,6 +41,7 @@ public class GameManager : MonoBehaviour {
         Running,
         Failed,
         Success,
+        Waiting,
     }
 
     public Animator levelClearedAnimator;

@@ -104,7 +104,7 @@ public class TouchManager : MonoBehaviour
 
                         }
 
-                        else if (hit.collider.GetComponent<Enemy>().zombie == Enemy.ZombieType.Purple)
+                        else if (hit.collider.GetComponent<Enemy>().zombie == Enemy.ZombieType.Normal)
                         {
                             AchievementManager._instance.zombiesPurpleKilled++;
                             PlayerPrefs.SetInt("ZOMBIES_KILLED_PURPLE", AchievementManager._instance.zombiesPurpleKilled);

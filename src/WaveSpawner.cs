@@ -63,7 +63,7 @@ public class WaveSpawner : MonoBehaviour
     {
         // Configurations.Instance must already exist and hold an entry for levelId, or this
         // throws.
-        if (LevelManager.gameMode == LevelManager.GameModes.Arcade)
+        if (LevelManager.gameMode == LevelManager.GameModes.Story)
         {
             waves = Configurations.Instance.levelData[LevelManager.levelId].waves;
         }
@@ -82,7 +82,7 @@ public class WaveSpawner : MonoBehaviour
         // The first wave waits a full timeBetweenWaves before spawning.
         waveCountdown = timeBetweenWaves;
 
-        if (LevelManager.gameMode == LevelManager.GameModes.Arcade)
+        if (LevelManager.gameMode == LevelManager.GameModes.Story)
         {
             enemyWave.maxValue = totalEnemyCount;
             enemyWave.minValue = 0;
@@ -178,7 +178,7 @@ public class WaveSpawner : MonoBehaviour
                 // ahead of WaveCompleted.
                 if(nextWave + 1 >= waves.Length)
                 {
-                    if (LevelManager.gameMode == LevelManager.GameModes.Arcade)
+                    if (LevelManager.gameMode == LevelManager.GameModes.Story)
                     {
                         state = SpawningState.Completed;
                     }
@@ -217,7 +217,7 @@ public class WaveSpawner : MonoBehaviour
 
         if (nextWave + 1 >= waves.Length)
         {
-            if (LevelManager.gameMode == LevelManager.GameModes.Arcade)
+            if (LevelManager.gameMode == LevelManager.GameModes.Story)
             {
                 state = SpawningState.Completed;
             }
@@ -252,7 +252,7 @@ public class WaveSpawner : MonoBehaviour
                 // makes enemy2 about 1/7 × 39% ≈ 5.6% of spawns.
                 bool isEnemy2 = Random.Range(0, 100) > 60 ? true : false ;
 
-                if (LevelManager.levelId + 1 >= 5 || LevelManager.gameMode != LevelManager.GameModes.Arcade)
+                if (LevelManager.levelId + 1 >= 5 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
                     if (isEnemy2)
                     {
@@ -298,7 +298,7 @@ public class WaveSpawner : MonoBehaviour
             case 5:
                 bool isGirlZombie = Random.Range(0, 100) > 60 ? true : false;
                 // girlZombie unlocks in story mode from levelId 12, with the 39% roll.
-                if (LevelManager.levelId + 1 >= 13 || LevelManager.gameMode != LevelManager.GameModes.Arcade)
+                if (LevelManager.levelId + 1 >= 13 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
                     if (isGirlZombie)
                     {
@@ -321,7 +321,7 @@ public class WaveSpawner : MonoBehaviour
                 // This roll passes for 31 to 99, a 69% chance, so dogs are more common than the
                 // 39% types; they unlock from levelId 2.
                 bool isDog = Random.Range(0, 100) > 30 ? true : false;
-                if (LevelManager.levelId + 1 >= 3 || LevelManager.gameMode != LevelManager.GameModes.Arcade)
+                if (LevelManager.levelId + 1 >= 3 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
                     if (isDog)
                     {
@@ -344,7 +344,7 @@ public class WaveSpawner : MonoBehaviour
                 bool isTpZombie = Random.Range(0, 100) > 30 ? true : false;
                 // tpZombie uses the same 69% roll, unlocks from levelId 7, and is driven through
                 // the Enemy component.
-                if (LevelManager.levelId + 1 >= 8 || LevelManager.gameMode != LevelManager.GameModes.Arcade)
+                if (LevelManager.levelId + 1 >= 8 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
                     if (isTpZombie)
                     {
