@@ -49,7 +49,7 @@ static class Play
     /// <summary>From the splash to the menu, then into the level through Play, Story and its grid button.</summary>
     public static string StartLevel(int level)
     {
-        return Do("wait 3.5", "tap Play", "tap Story", "tap Level" + level);
+        return Do("wait 3.5", "tap Play", "tap Story", "tap Level" + level, "wait 0.1");
     }
 
     /// <summary>Into an unlocked Survival (or TimeTrial) mode from the menu.</summary>
