@@ -26,12 +26,18 @@ public static class Player
         }
     }
 
-    /// <summary>Starts the game afresh at its first scene; with no prefs file the prefs live in memory.</summary>
+    /// <summary>
+    /// Starts the game afresh at its first scene; with no prefs file the prefs live in memory. The
+    /// assets (mixer and prefabs) are made once, as a build holds them.
+    /// </summary>
     public static void Boot(string prefsFile)
     {
         Engine.Reset(prefsFile);
-        Mixer = new AudioMixer("MainMixer", new[] { "Master", "Music", "Sfx" }, new[] { "MainMusicVolume", "SfxVolume" });
-        Engine.Build(Scenes.RegisterPrefabs);
+        if (Mixer == null)
+        {
+            Mixer = new AudioMixer("MainMixer", new[] { "Master", "Music", "Sfx" }, new[] { "MainMusicVolume", "SfxVolume" });
+            Engine.Build(Scenes.RegisterPrefabs);
+        }
         Engine.RegisterScene("SplashScene", Scenes.SplashScene);
         Engine.RegisterScene("MenuScene", Scenes.MenuScene);
         Engine.RegisterScene("GamePlayScene", Scenes.GamePlayScene);

@@ -3,8 +3,6 @@
  * OnInitializeFailed(PurchasingUnavailable), so nothing is ever paid. Only a test may act as the
  * store, by handing IStoreListener.ProcessPurchase a product of its own.
  */
-using System.Collections.Generic;
-
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
@@ -68,15 +66,9 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
-        internal readonly List<string> products = new List<string>();
-
         public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            products.Add(id);
-            return this;
-        }
+        public ConfigurationBuilder AddProduct(string id, ProductType type) { return this; }
     }
 
     public static class UnityPurchasing

@@ -208,12 +208,6 @@ namespace UnityEngine
         }
 
         public static void SetString(string key, string value) { Set(key, value); }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
-            if (file != null) File.Delete(file);
-        }
     }
 
     public class ScriptableObject : Object

@@ -114,6 +114,7 @@ public class MenuTests
             Assert.False(Play.Shown("VibrationOn"));
 
             Play.Boot(prefs);
+            Player.Mixer.SetFloat("MainMusicVolume", 0f);
             Play.Do("wait 3.5");
             Assert.Equal(-80f, Mixer("MainMusicVolume"));
             Assert.False(Play.Get<Settings>("UI").vibSettings);

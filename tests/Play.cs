@@ -18,7 +18,7 @@ static class Play
         UnityEngine.Random.InitState(7);
     }
 
-    /// <summary>Runs the commands and returns what they printed.</summary>
+    /// <summary>Runs the commands and returns what they printed; a script's exception fails the test.</summary>
     public static string Do(params string[] commands)
     {
         var output = new StringWriter();
@@ -32,6 +32,7 @@ static class Play
         {
             Console.SetOut(console);
         }
+        Assert.DoesNotContain("[exception]", output.ToString());
         return output.ToString();
     }
 
