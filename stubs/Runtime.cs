@@ -93,7 +93,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string lastTrigger;
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public void SetTrigger(string name) { lastTrigger = name; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
