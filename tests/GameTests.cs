@@ -10,20 +10,6 @@ using Xunit;
 
 public class GameTests
 {
-    /// <summary>Level N from the menu, its intro dismissed.</summary>
-    static void Level(int n)
-    {
-        Play.Boot();
-        for (int i = 1; i < n; i++) PlayerPrefz.SetBool("LEVEL_" + i + "_UNLOCKED", true);
-        Play.StartLevel(n);
-        Play.Do("tap Continue");
-    }
-
-    static GameObject[] Walkers()
-    {
-        return Play.Tagged("Enemy").Where(g => g.GetComponent<BoxCollider2D>().enabled).ToArray();
-    }
-
     [Fact]
     public void StoryLevel_WaitsOnItsIntro_ThenSpawnsTheLevelsWavesDownTheRoad()
     {
@@ -52,9 +38,9 @@ public class GameTests
     [Fact]
     public void TapToSmash_ScoresWithCombo_CountsKills_AndShowsAnAchievementOnce()
     {
-        Level(1);
+        Play.Level(1);
         Play.Do("wait 4.5");
-        var output = Play.Click(Walkers()[0]);
+        var output = Play.Click(Play.Walkers()[0]);
         Assert.Matches(new Regex(@"\[sound\] ZombieSmash[123]"), output);
         Assert.Equal("Score: 11", Play.Text("Score"));
         Assert.True(Play.Shown("Combo"));
@@ -64,7 +50,7 @@ public class GameTests
         Play.Do("wait 3.1");
         Assert.False(Play.Shown("AchievementPanel"));
 
-        Play.Click(Walkers()[0]);
+        Play.Click(Play.Walkers()[0]);
         Assert.Equal("Score: 23", Play.Text("Score"));
         Assert.Equal("2", Play.Text("ComboAmount"));
         Assert.False(Play.Shown("AchievementPanel"));
@@ -74,10 +60,10 @@ public class GameTests
 
         var girl = (GameObject)Engine.Asset("GirlZombie");
         Play.Get<WaveSpawner>("Spawner").SpawnEnemy(girl, 1f, 1f, girl, girl, 1f, girl, 1f, girl, 1f, girl, 1f, girl, 1f);
-        var spawned = Walkers().Last();
+        var spawned = Play.Walkers().Last();
         Assert.Equal("GirlZombie(Clone)", spawned.name);
         Assert.Contains("[sound] BabyBorn", Play.Click(spawned));
-        var baby = Walkers().Single(g => g.name == "Baby(Clone)");
+        var baby = Play.Walkers().Single(g => g.name == "Baby(Clone)");
         Assert.Equal(spawned.transform.position.x, baby.transform.position.x);
         Assert.Equal(1, PlayerPrefs.GetInt("GIRL_ZOMBIES_KILLED"));
     }
@@ -85,7 +71,7 @@ public class GameTests
     [Fact]
     public void BigZombie_DiesOnlyWhenHeld_ThenScoresWithTheCombo()
     {
-        Level(1);
+        Play.Level(1);
         var big = Play.Spawn("BigZombie", 6f, 4f);
         Play.Do("wait 0.1");
         Play.Click(big);
@@ -105,7 +91,7 @@ public class GameTests
     [Fact]
     public void SpecialEnemies_DogSurges_DiggerHides_TeleporterJumps_BoyFailsTheLevel()
     {
-        Level(1);
+        Play.Level(1);
         var dog = Play.Spawn("Dog", 6f, 8f).GetComponent<Dog>();
         var teleporter = Play.Spawn("TeleportZombie", -3f, 8f);
         bool surged = false;
@@ -130,7 +116,7 @@ public class GameTests
         Assert.True(digger.smashed);
         Assert.Equal(1, PlayerPrefs.GetInt("DIGGER_ZOMBIES_KILLED"));
 
-        Level(2);
+        Play.Level(2);
         var boy = Play.Spawn("Boy", 6f, 4f);
         Play.Do("wait 0.1");
         var output = Play.Click(boy);
@@ -143,7 +129,7 @@ public class GameTests
     [Fact]
     public void Lives_EachEnemyAtTheEndCostsAHeart_NoneLeftFailsTheLevel_RetryStartsAgain()
     {
-        Level(1);
+        Play.Level(1);
         while (GameManager._instance.lives == 3) Play.Do("wait 0.1");
         Assert.Equal(2, GameManager._instance.lives);
         Assert.False(Play.Shown("Heart1"));
@@ -169,10 +155,10 @@ public class GameTests
     [Fact]
     public void LevelCleared_SavesStarsScoreAndUnlock_CountsTheScoreUp_NextOpensTheNextLevel()
     {
-        Level(1);
+        Play.Level(1);
         for (int i = 0; i < 100 && !Play.Shown("ClearedPanel"); i++)
         {
-            foreach (var zombie in Walkers()) Play.Click(zombie);
+            foreach (var zombie in Play.Walkers()) Play.Click(zombie);
             Play.Do("wait 0.5");
         }
         var output = Play.Do("wait 3");
@@ -196,7 +182,7 @@ public class GameTests
     [Fact]
     public void Pause_FreezesTheRoad_ResumeContinues_MenuReturnsAndALevelStartsAgain()
     {
-        Level(1);
+        Play.Level(1);
         Play.Do("wait 4", "tap Pause");
         Assert.True(Play.Shown("PausePanel"));
         var zombie = Play.Tagged("Enemy")[0];

@@ -53,6 +53,21 @@ static class Play
         return Do("wait 3.5", "tap Play", "tap Story", "tap Level" + level, "wait 0.1");
     }
 
+    /// <summary>Level N from the menu, the levels before it unlocked, its intro dismissed.</summary>
+    public static void Level(int n)
+    {
+        Boot();
+        for (int i = 1; i < n; i++) PlayerPrefz.SetBool("LEVEL_" + i + "_UNLOCKED", true);
+        StartLevel(n);
+        Do("tap Continue");
+    }
+
+    /// <summary>The enemies on the road that can be hit now.</summary>
+    public static GameObject[] Walkers()
+    {
+        return Tagged("Enemy").Where(g => g.GetComponent<BoxCollider2D>().enabled).ToArray();
+    }
+
     /// <summary>Into an unlocked Survival (or TimeTrial) mode from the menu.</summary>
     public static string StartMode(string mode)
     {

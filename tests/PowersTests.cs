@@ -10,22 +10,10 @@ using Xunit;
 
 public class PowersTests
 {
-    static void Level(int n)
-    {
-        Play.Boot();
-        Play.StartLevel(n);
-        Play.Do("tap Continue");
-    }
-
-    static GameObject[] Walkers()
-    {
-        return Play.Tagged("Enemy").Where(g => g.GetComponent<BoxCollider2D>().enabled).ToArray();
-    }
-
     [Fact]
     public void Meat_SlowsAndConfusesForThreeSeconds_SpendsTheSavedStock()
     {
-        Level(1);
+        Play.Level(1);
         Play.Do("wait 4.5");
         var zombies = Play.Tagged("Enemy").Select(g => g.GetComponent<Enemy>()).ToArray();
         Assert.NotEmpty(zombies);
@@ -44,7 +32,7 @@ public class PowersTests
     [Fact]
     public void Bomb_KillsWhatIsNearAndEveryDog_OthersWalkOn()
     {
-        Level(1);
+        Play.Level(1);
         var near = Play.Spawn("Zombie", 3f, 2f).GetComponent<Enemy>();
         var far = Play.Spawn("Zombie", -6f, 7f).GetComponent<Enemy>();
         var dog = Play.Spawn("Dog", 6f, 7f).GetComponent<Dog>();
@@ -67,7 +55,7 @@ public class PowersTests
     [Fact]
     public void Lightning_StrikesWhatItTouchesForThreeSeconds()
     {
-        Level(1);
+        Play.Level(1);
         var struck = Play.Spawn("Zombie", 3f, 2f).GetComponent<Enemy>();
         var dog = Play.Spawn("Dog", -3f, 4f).GetComponent<Dog>();
         var aside = Play.Spawn("Zombie", 8f, 4f).GetComponent<Enemy>();
@@ -92,7 +80,7 @@ public class PowersTests
     [Fact]
     public void SpecialAttacks_ResetTheCombo_EvenWithNoStock()
     {
-        Level(1);
+        Play.Level(1);
         var attacks = Play.Get<SpecialAttackManager>("SpecialAttackManager");
         attacks.foodAttackAmount = attacks.explosionAttackAmount = attacks.thunderAttackAmount = 0;
         foreach (Action attack in new Action[] { attacks.FoodAttack, attacks.ExplosionAttack, attacks.StartElectricAttack })
@@ -108,7 +96,7 @@ public class PowersTests
     [Fact]
     public void Turrets_ADroppedTurretIsCollected_StartedItFiresUpItsColumnAndCoolsDown()
     {
-        Level(1);
+        Play.Level(1);
         var zombie = Play.Spawn("Zombie", 6f, 6f).GetComponent<Enemy>();
         Play.Do("wait 0.1");
         GameObject drop = null;
@@ -141,7 +129,7 @@ public class PowersTests
     [Fact]
     public void Drops_BrainAddsBrains_TimeAddsTimeInTimeTrial_LifeGivesAHeartInSurvival()
     {
-        Level(1);
+        Play.Level(1);
         Play.Spawn("BrainDrop", 0f, 0f);
         Play.Do("wait 0.1");
         Assert.Equal(25, PlayerPrefs.GetInt("PLAYER_BRAINS"));
@@ -184,7 +172,7 @@ public class PowersTests
         Assert.Equal(0, spawner.nextWave);
         Assert.Equal(WaveSpawner.SpawningState.Counting, spawner.state);
 
-        Play.Click(Walkers()[0]);
+        Play.Click(Play.Walkers()[0]);
         int score = GameManager._instance.scores;
         Assert.True(score > 5);
         for (int i = 0; i < 60 && !Play.Shown("HighScorePanel"); i++) Play.Do("wait 0.5");
@@ -205,7 +193,7 @@ public class PowersTests
         Play.Do("wait 4");
         Assert.False(Play.Shown("Hearts"));
         Assert.Equal("0 : 56", Play.Text("TimeLeft"));
-        Play.Click(Walkers()[0]);
+        Play.Click(Play.Walkers()[0]);
         int score = GameManager._instance.scores;
         Play.Do("wait 20");
         Assert.Equal(3, GameManager._instance.lives);
@@ -241,7 +229,7 @@ public class PowersTests
     [Fact]
     public void VideoReward_ShowsAfterItsWait_GivesAMeatLure_AndCloseResumesTheGame()
     {
-        Level(1);
+        Play.Level(1);
         Play.Do("wait 1");
         Assert.False(Play.Shown("FreeMeat"));
         Assert.True(PlayerPrefs.HasKey("VIDEO_REWARD_TIME"));
