@@ -142,7 +142,7 @@ public class GameTests
         Assert.Contains("[ad] interstitial", output);
 
         var oldManager = GameManager._instance;
-        Play.Do("tap Retry", "tap Continue");
+        Play.Do("tap Retry", "wait 0.1", "tap Continue");
         Assert.True(oldManager == null);
         Assert.Same(Play.Get<GameManager>("GameManager"), GameManager._instance);
         Assert.Same(Play.Get<TouchManager>("TouchManager"), TouchManager._instance);
