@@ -185,7 +185,7 @@ public static partial class Scenes
         achievements.achievementTitle = Label("AchievementTitle", achievements.achievementUnlockPanel);
         achievements.achievementDescription = Label("AchievementDescription", achievements.achievementUnlockPanel);
 
-        SpecialAttacks(touch, click);
+        var attacks = SpecialAttacks(touch, click);
         Turrets(hud, click);
 
         var pause = Obj("PauseSettings").AddComponent<PauseSetting>();
@@ -226,9 +226,10 @@ public static partial class Scenes
         reward.meatAmountTxt = Label("RewardMeatCount", reward.rewardPanel);
         Btn("CloseReward", reward.rewardPanel, click, reward.CloseAdReward);
         reward.videoRewardButton = Btn("FreeMeat", hud, click, reward.ShowAd).gameObject;
+        reward.specialAttackManager = attacks;
     }
 
-    static void SpecialAttacks(TouchManager touch, Action click)
+    static SpecialAttackManager SpecialAttacks(TouchManager touch, Action click)
     {
         var attacks = Obj("SpecialAttackManager").AddComponent<SpecialAttackManager>();
         attacks.touchManager = touch;
@@ -242,6 +243,7 @@ public static partial class Scenes
         attacks.explosionAttackAmountTxt = Label("BombCount", attacks.explosionAttackButton.gameObject);
         attacks.thunderAttackButton = Btn("Lightning", null, click, attacks.StartElectricAttack);
         attacks.thunderAttackAmountTxt = Label("LightningCount", attacks.thunderAttackButton.gameObject);
+        return attacks;
     }
 
     static void Turrets(GameObject hud, Action click)

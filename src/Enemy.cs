@@ -115,6 +115,7 @@ public class Enemy : MonoBehaviour {
 
     private void TeleportZombie()
     {
+        if (smashed) return;
         zomBieCollider.enabled = false;
         SelectTeleportPoint();
         animator.SetTrigger("Teleport");

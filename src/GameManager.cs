@@ -363,7 +363,7 @@ public class GameManager : MonoBehaviour {
 
     public void PauseGame(int id)
     {
-        if (gameState != GameState.Paused)
+        if (gameState == GameState.Running)
         {
             gameState = GameState.Paused;
             screens[id].SetActive(true);

@@ -44,7 +44,8 @@ public class InterstitialAds : MonoBehaviour
                 string adUnitId = androidAd.interstitialId;
         #endif
 
-        // Initialize an InterstitialAd.
+        // Release the previous ad, then initialize an InterstitialAd.
+        if (this.interstitial != null) this.interstitial.Destroy();
         this.interstitial = new InterstitialAd(adUnitId);
 
         // Called when an ad request failed to load.
@@ -62,7 +63,7 @@ public class InterstitialAds : MonoBehaviour
 
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        RequestInterstitial();
+        Invoke("RequestInterstitial", 30f);   // retry after a wait, not at once
     }
 
     public void HandleOnAdClosed(object sender, System.EventArgs args)

@@ -20,7 +20,7 @@ public class LevelClearedPanelUI : MonoBehaviour
 
     private void Update()
     {
-        if (scoreCounter <= GameManager._instance.scores)
+        if (scoreCounter < GameManager._instance.scores)
         {
             // At timeScale 1 a score of 100 is reached in five frames; timeScale 0 halts the
             // count.

@@ -14,6 +14,7 @@ public class PowerupVideoReward : MonoBehaviour {
 	public CooldownTimeManager cooldownTimer;
 	public bool timerRun;
 	public GameObject videoRewardButton;   //  getFreeMeatLure button
+	public SpecialAttackManager specialAttackManager;   // holds the in-game meat lure count and button
 
 	private void Awake()
 	{
@@ -89,6 +90,9 @@ public class PowerupVideoReward : MonoBehaviour {
 			meatlureAmount++;
 			PlayerPrefs.SetInt (string.Format ("{0}_AMOUNT", Configurations.Instance.specialPowerups [0].name), meatlureAmount);
 			meatAmountTxt.text = meatlureAmount.ToString ();
+			specialAttackManager.foodAttackAmount = meatlureAmount;
+			specialAttackManager.foodAttackAmountTxt.text = meatlureAmount.ToString ();
+			specialAttackManager.foodAttackButton.interactable = true;
 			rewardPanel.SetActive (true);
 
 			resetAdCounter = true;

@@ -68,7 +68,7 @@ public class PowerupsShopManager : MonoBehaviour {
 
         int currPowerupAmount = PlayerPrefs.GetInt(string.Format("{0}_AMOUNT", Configurations.Instance.specialPowerups[powerupSelected].name), Configurations.Instance.specialPowerups[powerupSelected].alreadyGiven);
 
-        if(currPowerupAmount < Configurations.Instance.specialPowerups[powerupSelected].maxToBeBought)
+        if(currPowerupAmount + specialpowerItem.amountBoughtAtOnce <= Configurations.Instance.specialPowerups[powerupSelected].maxToBeBought)
         {
             if (powerupCost <= brainsAmount)
             {

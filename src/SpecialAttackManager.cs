@@ -214,9 +214,9 @@ public class SpecialAttackManager : MonoBehaviour {
                 dog.GetComponent<Dog>().animator.SetTrigger("Confused");
             }
 
-            // Each use starts its own timer, so when two uses overlap, the first timer to end
-            // clears the effect for every object.
-            StartCoroutine(FoodAttackStop());
+            // A new use restarts the timer, so the effect lasts three seconds from the last use.
+            StopCoroutine("FoodAttackStop");
+            StartCoroutine("FoodAttackStop");
 
             foodAttackAmount--;
 

@@ -178,7 +178,7 @@ public class SpinWheel : MonoBehaviour
                 prizePanelImage.sprite = retryImage;
                 prizePanelImage.gameObject.SetActive(true);
                 prizePanel.SetActive(true);
-                break;
+                yield break;    // no new wait, so the Spin button stays on for the free spin
 
             case 7:
                 bombs = PlayerPrefs.GetInt(Configurations.Instance.specialPowerups[1].name + "_AMOUNT", Configurations.Instance.specialPowerups[1].alreadyGiven);

@@ -45,6 +45,7 @@ public class TurretCollectible : MonoBehaviour
     #region System Initiated Functions
     public void OnMouseDown()
     {
+        GetComponent<Collider2D>().enabled = false;
         anim.SetTrigger("Pick");
 
         switch (collectibleType)

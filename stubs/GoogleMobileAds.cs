@@ -37,6 +37,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
+        public void Destroy() { loaded = false; }
+
         public void Show()
         {
             UnityEngine.Debug.Log("[ad] interstitial");

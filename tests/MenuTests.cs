@@ -218,6 +218,10 @@ public class MenuTests
         Play.Do("tap Spin");
         Assert.Equal("You do not have a spin. Come back tomorrow for more spins", Play.Text("PrizeText"));
         Play.Do("tap OK", "wait 20");
+        Assert.Equal("You get a free spin", Play.Text("PrizeText"));   // seed 7 lands on the free spin: no wait, Spin stays on
+        Assert.True(spin.interactable);
+        Assert.False(PlayerPrefs.HasKey("SPIN_WHEEL_TIME"));
+        Play.Do("tap OK", "tap Spin", "wait 20");
 
         var prize = Play.Text("PrizeText");
         Assert.True(Play.Shown("PrizePanel"));

@@ -109,6 +109,7 @@ public class PowersTests
         Play.Do("wait 0.1");
         var type = drop.GetComponent<TurretCollectible>().collectibleType.ToString();
         Play.Click(drop);
+        Play.Click(drop);
         Assert.Equal("1", Play.Text(type + "Count"));
         Play.Do("wait 0.5");
         Assert.True(drop == null);
@@ -237,17 +238,22 @@ public class PowersTests
         Play.Boot();
         PlayerPrefs.SetString("VIDEO_REWARD_TIME", DateTime.Now.AddMinutes(-6).ToBinary().ToString());
         Play.StartLevel(1);
-        Play.Do("tap Continue", "tap Pause");
+        Play.Do("tap Continue", "tap Meat", "tap Pause");
         Assert.True(Play.Shown("FreeMeat"));
         Assert.Contains("[ad] rewardedVideo", Play.Do("tap FreeMeat"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Meat Lure_AMOUNT"));
-        Assert.Equal("2", Play.Text("RewardMeatCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Meat Lure_AMOUNT"));
+        Assert.Equal("1", Play.Text("RewardMeatCount"));
         Assert.True(Play.Shown("RewardPanel"));
         Assert.False(Play.Shown("FreeMeat"));
         Play.Do("tap CloseReward");
         Assert.False(Play.Shown("RewardPanel"));
         Assert.Equal(GameManager.GameState.Running, GameManager._instance.gameState);
         Assert.Equal(1f, Time.timeScale);
+
+        // The lure won in the game is at once the game's own stock: shown, usable, and spent from the saved count.
+        Assert.Equal("1", Play.Text("MeatCount"));
+        Assert.Contains("[sound] Meat", Play.Do("tap Meat"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Meat Lure_AMOUNT", -1));
     }
 
     [Fact]
