@@ -6,7 +6,7 @@ public class AudioManager : MonoBehaviour
 {
 	public static AudioManager _instance = null;
 
-	public static AudioManager _Instance
+	public static AudioManager Instance
 	{
 		get { return _instance; }
 	}
@@ -35,7 +35,7 @@ public class AudioManager : MonoBehaviour
 		_instance = this;
 		DontDestroyOnLoad(gameObject);
 
-		for(int i = 0; i < 20; i++)
+		for(int i = 0; i < audioSources.Length; i++)
         {
 			audioSources[i] = gameObject.AddComponent<AudioSource>();
 			audioSources[i].playOnAwake = false;
