@@ -89,8 +89,7 @@ public class GameManager : MonoBehaviour {
 
     private void Start()
     {
-        string name = string.Format("SURVIVAL_HIGHSCORES");
-        if (!PlayerPrefs.HasKey(name))
+        if (!PlayerPrefs.HasKey("SURVIVAL_HIGHSCORES"))
         {
             PlayerPrefz.SetIntArray("SURVIVAL_HIGHSCORES", survivalHighScores);
         }
@@ -100,8 +99,7 @@ public class GameManager : MonoBehaviour {
         }
 
 
-        string name2 = string.Format("TIMERUSH_HIGHSCORES");
-        if (!PlayerPrefs.HasKey(name2))
+        if (!PlayerPrefs.HasKey("TIMERUSH_HIGHSCORES"))
         {
             PlayerPrefz.SetIntArray("TIMERUSH_HIGHSCORES", timeHighScores);
 
@@ -313,7 +311,7 @@ public class GameManager : MonoBehaviour {
 
     public void InsertAndSort(int[] scoreArray, int newHighScore)
     {
-        int b = 0;
+        int bonusBrains = 0;
         lastHighestScores = scoreArray[0];
         int[] tempArray = new int[10];
 
@@ -337,16 +335,16 @@ public class GameManager : MonoBehaviour {
 
         if (scores > lastHighestScores)
         {
-             b = UnityEngine.Random.Range(1, 4);
+            bonusBrains = UnityEngine.Random.Range(1, 4);
             int lastBrains = PlayerPrefs.GetInt("PLAYER_BRAINS", Configurations.Instance.brainsGivenAtStart);
-            int newBrainsEarned = lastBrains + b;
+            int newBrainsEarned = lastBrains + bonusBrains;
 
             PlayerPrefs.SetInt("PLAYER_BRAINS", newBrainsEarned);
         }
 
         highScorePanelScoreTXT.text = scores.ToString();
         highScorePanelHighScoreTxt.text = scoreArray[0].ToString();
-        highScorePanelBonusTXT.text = "x " + b.ToString();
+        highScorePanelBonusTXT.text = "x " + bonusBrains.ToString();
 
     }
 
@@ -409,9 +407,9 @@ public class GameManager : MonoBehaviour {
             PlayerPrefz.SetBool(string.Format("LEVEL_{0}_UNLOCKED", LevelManager.levelId + 1), true);
         }
 
-        int lastTimeScore = PlayerPrefs.GetInt(string.Format("LEVEL_{0}_TOTALSTARS", LevelManager.levelId), 0);
+        int lastTotalStars = PlayerPrefs.GetInt(string.Format("LEVEL_{0}_TOTALSTARS", LevelManager.levelId), 0);
 
-        if (lives > lastTimeScore)
+        if (lives > lastTotalStars)
         {
             PlayerPrefs.SetInt(string.Format("LEVEL_{0}_TOTALSTARS", LevelManager.levelId), lives);
 
