@@ -46,7 +46,7 @@ public class Enemy : MonoBehaviour {
 
     public void PlaySound(string name)
     {
-        Sound s = System.Array.Find(AudioManager._instance.sounds, Sound => Sound.name == name);
+        Sound s = System.Array.Find(AudioManager._instance.sounds, sound => sound.name == name);
         
         for (int i = 0; i < audioSources.Length; i++)
         {
