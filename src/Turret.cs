@@ -26,7 +26,7 @@ public class Turret : MonoBehaviour
     void Start()
     {
         shootTimer = 0.0f;
-        cooldownImage.fillAmount = (shootTimer / shootTime) * 1.0f;
+        cooldownImage.fillAmount = shootTimer / shootTime;
     }
 
     // Update is called once per frame
@@ -35,7 +35,7 @@ public class Turret : MonoBehaviour
         if (turretActive && shootTimer <= shootTime)
         {
             shootTimer = shootTimer + Time.deltaTime;
-            cooldownImage.fillAmount = (shootTimer / shootTime) * 1.0f;
+            cooldownImage.fillAmount = shootTimer / shootTime;
         }
 
         else if (shootTimer >= shootTime)

@@ -250,7 +250,7 @@ public class WaveSpawner : MonoBehaviour
             case 2:
                 // Values 61 to 99 pass, a 39% chance. In story mode from levelId 4 on, this branch
                 // makes enemy2 about 1/7 × 39% ≈ 5.6% of spawns.
-                bool isEnemy2 = Random.Range(0, 100) > 60 ? true : false ;
+                bool isEnemy2 = Random.Range(0, 100) > 60;
 
                 if (LevelManager.levelId + 1 >= 5 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
@@ -273,7 +273,7 @@ public class WaveSpawner : MonoBehaviour
 
                 break;
             case 0:
-                bool isBigZombie = Random.Range(0, 100) > 60 ? true : false;
+                bool isBigZombie = Random.Range(0, 100) > 60;
                 // Big zombies appear in story mode from levelId 9 on, or in Survival mode, with
                 // the 39% roll.
                 if (LevelManager.levelId + 1 >= 10 || LevelManager.gameMode == LevelManager.GameModes.Survival)
@@ -296,7 +296,7 @@ public class WaveSpawner : MonoBehaviour
                 }
                 break;
             case 5:
-                bool isGirlZombie = Random.Range(0, 100) > 60 ? true : false;
+                bool isGirlZombie = Random.Range(0, 100) > 60;
                 // girlZombie unlocks in story mode from levelId 12, with the 39% roll.
                 if (LevelManager.levelId + 1 >= 13 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
@@ -320,7 +320,7 @@ public class WaveSpawner : MonoBehaviour
             case 6:
                 // This roll passes for 31 to 99, a 69% chance, so dogs are more common than the
                 // 39% types; they unlock from levelId 2.
-                bool isDog = Random.Range(0, 100) > 30 ? true : false;
+                bool isDog = Random.Range(0, 100) > 30;
                 if (LevelManager.levelId + 1 >= 3 || LevelManager.gameMode != LevelManager.GameModes.Story)
                 {
                     if (isDog)
@@ -341,7 +341,7 @@ public class WaveSpawner : MonoBehaviour
                 }
                 break;
             case 1:
-                bool isTpZombie = Random.Range(0, 100) > 30 ? true : false;
+                bool isTpZombie = Random.Range(0, 100) > 30;
                 // tpZombie uses the same 69% roll, unlocks from levelId 7, and is driven through
                 // the Enemy component.
                 if (LevelManager.levelId + 1 >= 8 || LevelManager.gameMode != LevelManager.GameModes.Story)
